@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ScreenScene : MonoBehaviour {
+	
+	public void Disable () {
+	}
+}
