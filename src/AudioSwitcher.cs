@@ -14,6 +14,7 @@ public class AudioSwitcher : MonoBehaviour
     /// </summary>
 	void Start ()
     {
-        
+        if (!GameParametrs.ISSOUND)
+            GetComponent<AudioSource>().enabled = false;
     }
 }

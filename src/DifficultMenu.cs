@@ -13,6 +13,8 @@ public class DifficultMenu : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
+		if(PrefManager.HasPref(PrefManager.IsUnrealUnlock))
+			ActivateUnrealDiff();
 		
 		if(PrefManager.HasPref(PrefManager.Difficult))
 			GameParametrs.DIFFICULT = PrefManager.GetIntPref(PrefManager.Difficult);
@@ -83,5 +85,10 @@ public class DifficultMenu : MonoBehaviour {
 			unreal.color = chooseColor;
 		
 		PrefManager.SetPref(PrefManager.Difficult, -1);
+	}
+	
+	public void ActivateUnrealDiff () {
+		if(unreal != null)
+			unreal.gameObject.SetActive(true);
 	}
  }

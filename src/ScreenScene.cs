@@ -3,5 +3,6 @@ using UnityEngine;
 public class ScreenScene : MonoBehaviour {
 	
 	public void Disable () {
+		gameObject.SetActive(false);
 	}
 }

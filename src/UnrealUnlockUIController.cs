@@ -4,7 +4,7 @@ public class UnrealUnlockUIController : MonoBehaviour {
     public GameObject difficult;
 
     void OnEnable() {
-        difficult.GetComponent<DifficultSwitcher>().ActivateUnrealDiff();
+        difficult.GetComponent<DifficultMenu>().ActivateUnrealDiff();
     }
 
     public void Disable() {

@@ -20,11 +20,11 @@ public class button_gun_script : MonoBehaviour {
 			air.gameObject.SetActive(true);
 		}
 		if (type == 0) {
-			gun_ico.GetComponent<GunIcoController2_0>().Init(0, localType, cashTransform.GetChild(1).GetComponent<Image>().sprite);
+			gun_ico.GetComponent<gun_ico_controller>().init(0, localType, cashTransform.GetChild(1).GetComponent<Image>().sprite);
 			cashTransform.FindChild("Text").GetComponent<Text>().text = level_loader.towerParametrs[localType][0].price + "";
 		}
 		if (type == 1) {
-			gun_ico.GetComponent<GunIcoController2_0>().Init(1, localType, cashTransform.GetChild(1).GetComponent<Image>().sprite);
+			gun_ico.GetComponent<gun_ico_controller>().init(1, localType, cashTransform.GetChild(1).GetComponent<Image>().sprite);
 			cashTransform.FindChild("Text").GetComponent<Text>().text = level_loader.bombParametrs[localType].price + "";
 		}
 		isInit = true;

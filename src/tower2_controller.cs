@@ -13,7 +13,7 @@ public class tower2_controller : tower_controller
     {
         switch (bonus)
         {
-            case Bonuses.TripleDamage:
+            case Bonuses.Damage:
                 damage *= 2f;
                 break;
             default: 
