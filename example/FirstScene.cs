@@ -6,21 +6,22 @@ using UnityEngine.SceneManagement;
 
 public static class FirstScene
 {
-	// The objects of the first scene: the loader with its fade and saver, the plugins, and the
-	// music that lives on through every scene.
+	// The objects of the first scene: the loader with its fade and saver, the music that lives on
+	// through every scene, and the plugins.
 	public static void Build()
 	{
-		GameObject music = new GameObject("Sound Track");
-		music.AddComponent<AudioSource>();
-		music.AddComponent<AudioSwitcher>();
-		music.AddComponent<AudioInterfaceController>();
-
 		GameObject fade = new GameObject("Fade");
 		fade.AddComponent<Animator>();
 		GameObject loader = new GameObject("LoadGame");
 		LoadGame load = loader.AddComponent<LoadGame>();
 		load.fade = fade.AddComponent<FadeController>();
 		load.saver = loader.AddComponent<SaveOnlineController>();
+
+		// After the loader, whose Start reads the music pref that AudioSwitcher's Start checks.
+		GameObject music = new GameObject("Sound Track");
+		music.AddComponent<AudioSource>();
+		music.AddComponent<AudioSwitcher>();
+		music.AddComponent<AudioInterfaceController>();
 
 		new GameObject("Plugins").AddComponent<LoadPlugins>();
 	}

@@ -9,7 +9,9 @@ public class StartAppBackPlugin : MonoBehaviour {
     public GameObject rewardPanel;
 
     public void ExitApp() {
-        if (FadeController.isClose && !canvas.GetBool("ShowSettings") && !canvas.GetBool("ShowAuthors") && !canvas.GetBool("ShowCloud")) {
+        if (canvas.GetBool("ShowSettings") || canvas.GetBool("ShowAuthors") || canvas.GetBool("ShowCloud"))
+            return;
+        if (FadeController.isClose) {
             if (!StartAppWrapper.onBackPressed(gameObject.name)) {
                 Application.Quit();
             }

@@ -47,7 +47,7 @@ public class SubMagazinePlayerAbilityController : MonoBehaviour {
 			bonuses.Add (parametrs [i].increase * steps [i]);
 			if (steps [i] < 4)
 				bonusePrices.Add ((int)(parametrs [i].price * Mathf.Pow(2, steps[i])));
-			else bonusePrices.Add ((int)(parametrs [i].price * Mathf.Pow(2, steps[i] - 1) * coefAfterFiveSteps));
+			else bonusePrices.Add ((int)(parametrs [i].price * Mathf.Pow(2, 4) * Mathf.Pow(coefAfterFiveSteps, steps[i] - 4)));
 		}
 	}
 

@@ -43,7 +43,7 @@ namespace UnityEngine
             Resources.assets[path] = asset;
         }
 
-        // Forgets every object, asset, coroutine, input and record: a fresh player.
+        // Forgets every object, asset, coroutine, input, record, screen size and language: a fresh player.
         public static void Reset()
         {
             Runtime.Reset();
@@ -51,6 +51,8 @@ namespace UnityEngine
             Input.next = new Input.State();
             Input.current = new Input.State();
             Time.Reset();
+            SetScreen(1280, 720);
+            Application.language = SystemLanguage.English;
             Social.signedIn = false;
             quit = achievementsShown = false;
             openedUrl = null;
@@ -73,7 +75,11 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            foreach (GameObject go in objects.ToArray()) go.destroyed = true;
+            foreach (GameObject go in objects.ToArray())
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             objects.Clear(); behaviours.Clear(); routines.Clear(); destroyQueue.Clear(); loads.Clear();
             pendingScene = null;
             SceneManager.active = "";
