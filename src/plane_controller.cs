@@ -37,7 +37,7 @@ public class plane_controller : enemies_controller {
 
         if(prevRoad.Count<=numRoad)
         {
-            for (int i = 0; i <= numRoad - prevRoad.Count+1; ++i)
+            while (prevRoad.Count <= numRoad)
             {
                 prevRoad.Add(-1);
             }

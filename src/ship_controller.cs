@@ -47,7 +47,7 @@ public class ship_controller : enemies_controller {
         // any route; when a road has only one route, the loop below exits at once.
         if (prevRoad.Count <= numRoad)
         {
-            for (int i = 0; i <= numRoad - prevRoad.Count + 1; i++)
+            while (prevRoad.Count <= numRoad)
             {
                 prevRoad.Add(-1);
             }

@@ -38,7 +38,7 @@ public class tank_controller : enemies_controller {
 
         if (prevRoad.Count <= numRoad)
         {
-            for (int i = 0; i <= numRoad - prevRoad.Count+2; ++i)
+            while (prevRoad.Count <= numRoad)
             {
                 prevRoad.Add(-1);
             }
