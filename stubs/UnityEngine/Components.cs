@@ -65,13 +65,12 @@ namespace UnityEngine
     // Blank placeholder art.
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public float pixelsPerUnit { get; private set; }
         Vector2 pivotNormalized;
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) =>
-            new Sprite { texture = texture, rect = rect, pivotNormalized = pivot, pixelsPerUnit = pixelsPerUnit };
+            new Sprite { rect = rect, pivotNormalized = pivot, pixelsPerUnit = pixelsPerUnit };
 
         // In pixels from the rect's corner.
         public Vector2 pivot => new Vector2(pivotNormalized.x * rect.width, pivotNormalized.y * rect.height);

@@ -11,17 +11,16 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time, deltaTime, unscaledDeltaTime;
+        public static float time, deltaTime;
         public static float timeScale = 1, fixedDeltaTime = 0.02f, maximumDeltaTime = 1 / 3f;
 
         // The frame's time capped by maximumDeltaTime, times timeScale.
         internal static void Advance(float seconds)
         {
-            unscaledDeltaTime = seconds;
             deltaTime = Math.Min(seconds, maximumDeltaTime) * timeScale;
             time += deltaTime;
         }
-        internal static void Reset() { time = deltaTime = unscaledDeltaTime = 0; timeScale = 1; fixedDeltaTime = 0.02f; maximumDeltaTime = 1 / 3f; }
+        internal static void Reset() { time = deltaTime = 0; timeScale = 1; fixedDeltaTime = 0.02f; maximumDeltaTime = 1 / 3f; }
     }
 
     public enum KeyCode { None = 0, Escape = 27 }
