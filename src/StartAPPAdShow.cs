@@ -38,6 +38,7 @@ public class VideoListenerImplementation : StartAppWrapper.VideoListener{
             PrefManager.SetPref(PrefManager.NumWatchAD, PrefManager.GetIntPref(PrefManager.NumWatchAD) + 1);
         else
             PrefManager.SetPref(PrefManager.NumWatchAD, 1);
+        GPSManager.ReportToAdWatchNumTable(PrefManager.GetIntPref(PrefManager.NumWatchAD));
 
     }
 }

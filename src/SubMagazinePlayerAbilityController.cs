@@ -45,9 +45,9 @@ public class SubMagazinePlayerAbilityController : MonoBehaviour {
 		bonusePrices = new List<int> ();
 		for (int i = 0; i < parametrs.Count; ++i) {
 			bonuses.Add (parametrs [i].increase * steps [i]);
-			if (steps [i] < 4)
-				bonusePrices.Add ((int)(parametrs [i].price * Mathf.Pow(2, steps[i])));
-			else bonusePrices.Add ((int)(parametrs [i].price * Mathf.Pow(2, 4) * Mathf.Pow(coefAfterFiveSteps, steps[i] - 4)));
+			bonusePrices.Add (parametrs [i].price);
+			for (int s = 0; s < steps [i]; ++s)
+				bonusePrices [i] = s < 4 ? bonusePrices [i] * 2 : (int)(bonusePrices [i] * coefAfterFiveSteps);
 		}
 	}
 

@@ -91,11 +91,14 @@ public class ServicesTests : Game
 		Assert.Equal(22, Host.scores.Count);
 		PlayerPrefs.SetInt(PrefManager.TotalMoney, 750);
 		Add<main_menu_controller>("menu");
+		Add<Text>("Text", new GameObject("Player Money"));
+		MagazineController shop = Add<MagazineController>("shop");
 		Host.Frame();
-		GPSManager.ReportToAdWatchNumTable(3);
+		shop.EarnMoney();
+		shop.EarnMoney();
 		GPSManager.ReportToRewardTable(7);
 		Assert.Equal(750, Host.scores["YOUR_LEADERBOARD_ID_TOTAL_MONEY"]);
-		Assert.Equal(3, Host.scores["YOUR_LEADERBOARD_ID_AD_WATCH"]);
+		Assert.Equal(2, Host.scores["YOUR_LEADERBOARD_ID_AD_WATCH"]);
 		Assert.Equal(7, Host.scores["YOUR_LEADERBOARD_ID_REWARD_DAYS"]);
 	}
 

@@ -201,14 +201,16 @@ public class ShopTests : Game
 	[Fact]
 	public void PlayerUpgradesKeptAcrossVisits()
 	{
+		string xml = ((TextAsset)Resources.Load("magazine_info/magazine")).text;
+		Host.Register("magazine_info/magazine", new TextAsset(xml.Replace("bonus_0=\"5\" bonus_0_price=\"100\" bonus_0_steps=\"5\"", "bonus_0=\"4\" bonus_0_price=\"30\" bonus_0_steps=\"9\"")));
 		Build();
-		for (int i = 0; i < 4; i++) player.IncreaseBonus(0);
+		for (int i = 0; i < 8; i++) player.IncreaseBonus(0);
 		for (int i = 0; i < 5; i++) player.IncreaseBonus(1);
-		Assert.Equal("1600", player.pricesText[0].text);
+		Assert.Equal("994", player.pricesText[0].text);
 		Revisit();
-		Assert.Equal(new[] { "1600", "-", "150" }, player.pricesText.Select(t => t.text));
-		Assert.Equal(new[] { "+ 25%", "- MAX", "+ 10%" }, player.bonusText.Select(t => t.text));
-		Assert.Equal("95400", money.text);
+		Assert.Equal(new[] { "994", "-", "150" }, player.pricesText.Select(t => t.text));
+		Assert.Equal(new[] { "+ 36%", "- MAX", "+ 10%" }, player.bonusText.Select(t => t.text));
+		Assert.Equal("93874", money.text);
 		Assert.Empty(Host.achievements);
 	}
 
