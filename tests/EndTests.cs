@@ -64,13 +64,11 @@ public class EndTests : Game
 		menu.restartGame();
 		Assert.Equal(1f, Time.timeScale);
 		RunUntilScene(SceneSwitcher.magazineSceneName);
-		Assert.Equal(SceneSwitcher.magazineSceneName, Scene);
 
 		lv = Level.Build();
 		lv.controls.callMenu();
 		lv.gameMenu.GetComponent<game_menu_interface>().exitGame();
 		RunUntilScene(SceneSwitcher.chooseSceneName);
-		Assert.Equal(SceneSwitcher.chooseSceneName, Scene);
 	}
 
 	[Fact]
@@ -171,7 +169,6 @@ public class EndTests : Game
 		LoadGame.isInternetConnect = false;
 		Assert.Equal((750, 1), (Pref(PrefManager.MagazineMoney), Pref(PrefManager.NumWatchAD)));
 		RunUntilScene(SceneSwitcher.chooseSceneName);
-		Assert.Equal(SceneSwitcher.chooseSceneName, Scene);
 	}
 
 	[Fact]
@@ -186,6 +183,5 @@ public class EndTests : Game
 		lv.loseMenu.GetComponent<LoseGameMenu>().Restart();
 		Assert.Equal(1f, Time.timeScale);
 		RunUntilScene(SceneSwitcher.magazineSceneName);
-		Assert.Equal(SceneSwitcher.magazineSceneName, Scene);
 	}
 }

@@ -31,6 +31,7 @@ public abstract class Game : IDisposable
 	protected static void RunUntilScene(string scene, float seconds = 5)
 	{
 		for (float t = 0; t < seconds && Scene != scene; t += 1 / 60f) Host.Frame();
+		Assert.Equal(scene, Scene);
 	}
 
 	protected static T Add<T>(string name, GameObject parent = null) where T : Component

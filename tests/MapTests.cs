@@ -239,7 +239,6 @@ public class MapTests : Game
 		menu.PlayGame();
 		Assert.False(Shown(menu));
 		RunUntilScene(SceneSwitcher.magazineSceneName);
-		Assert.Equal(SceneSwitcher.magazineSceneName, Scene);
 	}
 
 	[Fact]
@@ -257,7 +256,6 @@ public class MapTests : Game
 		Assert.Equal("", Scene);
 		menu.BackButton();
 		RunUntilScene(SceneSwitcher.mainMenuSceneName);
-		Assert.Equal(SceneSwitcher.mainMenuSceneName, Scene);
 	}
 
 	[Fact]
@@ -362,7 +360,6 @@ public class MapTests : Game
 		Assert.Equal("", Scene);
 		Host.KeyDown(KeyCode.Escape);
 		RunUntilScene(SceneSwitcher.mainMenuSceneName);
-		Assert.Equal(SceneSwitcher.mainMenuSceneName, Scene);
 	}
 
 	[Fact]
@@ -371,7 +368,6 @@ public class MapTests : Game
 		Build();
 		Add<choose_level_controller>("Controller").chooseLevel(3);
 		RunUntilScene("3_level");
-		Assert.Equal("3_level", Scene);
 		Assert.Equal(3, PreLoadSceneController.idLevel);
 	}
 }

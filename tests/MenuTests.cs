@@ -39,7 +39,6 @@ public class MenuTests : Game
 		Assert.True(canvas.GetBool("ShowSettings") && canvas.GetBool("ShowCloud") && canvas.GetBool("ShowAuthors"));
 		menu.continueGame();
 		RunUntilScene(SceneSwitcher.chooseSceneName);
-		Assert.Equal(SceneSwitcher.chooseSceneName, Scene);
 	}
 
 	[Fact]

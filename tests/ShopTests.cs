@@ -121,7 +121,6 @@ public class ShopTests : Game
 		Assert.Equal(1, Pref(PrefManager.NumWatchAD));
 		mag.LoadGame();
 		RunUntilScene(SceneSwitcher.preloadSceneName);
-		Assert.Equal(SceneSwitcher.preloadSceneName, Scene);
 	}
 
 	[Fact]
@@ -144,7 +143,6 @@ public class ShopTests : Game
 		Assert.Equal(new[] { true, false, false }, lights.Select(l => l.on.activeSelf));
 		Host.KeyDown(KeyCode.Escape);
 		RunUntilScene(SceneSwitcher.chooseSceneName);
-		Assert.Equal(SceneSwitcher.chooseSceneName, Scene);
 	}
 
 	[Fact]

@@ -30,7 +30,6 @@ public class StartTests : Game
 		Assert.False(GameParametrs.ISSOUND);
 		Assert.True(GameParametrs.ISEFFECT);
 		RunUntilScene(SceneSwitcher.mainMenuSceneName);
-		Assert.Equal(SceneSwitcher.mainMenuSceneName, Scene);
 		Assert.False(LoadGame.isInternetConnect);
 	}
 
