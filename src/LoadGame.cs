@@ -25,6 +25,7 @@ public class LoadGame : MonoBehaviour
 		if (www.error != null)
 			isInternetConnect = false;
 		else isInternetConnect = true;
+		www.Dispose();
 		StartCoroutine (fade.StartSwitch (SceneSwitcher.mainMenuSceneName));
 	}
 

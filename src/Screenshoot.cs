@@ -28,6 +28,7 @@ public class Screenshoot : MonoBehaviour {
         screenshotCamera.targetTexture = null;
         RenderTexture.active = null; // added to avoid errors
         Destroy(renderTex);
+        Destroy(tex);
         numImage++;
     }
 }

@@ -55,7 +55,7 @@ public class flash_bullet : MonoBehaviour {
 		}
 		if(isChain()){
 			setPatametrs();
-			if(timeShoot < 0){
+			if(timeShoot < 0 && gameObject.activeSelf){
 				timeShoot = timeShoot0;
 				
 				searchTarget();

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -181,10 +182,10 @@ public class level_loader : MonoBehaviour {
 
             if (show)
             {
-                float r = float.Parse(node.GetAttribute("radius"));
-                float damage = float.Parse(node.GetAttribute("damage")) * (1f + ((PrefManager.GetIntPref(PrefManager.PlayerBonus,0) + PrefManager.GetIntPref(PrefManager.RewardBonusDmg))/ 100f));
-                float vFire = float.Parse(node.GetAttribute("vFire"));
-                float vBullet = float.Parse(node.GetAttribute("vBullet"));
+                float r = float.Parse(node.GetAttribute("radius"), CultureInfo.InvariantCulture);
+                float damage = float.Parse(node.GetAttribute("damage"), CultureInfo.InvariantCulture) * (1f + ((PrefManager.GetIntPref(PrefManager.PlayerBonus,0) + PrefManager.GetIntPref(PrefManager.RewardBonusDmg))/ 100f));
+                float vFire = float.Parse(node.GetAttribute("vFire"), CultureInfo.InvariantCulture);
+                float vBullet = float.Parse(node.GetAttribute("vBullet"), CultureInfo.InvariantCulture);
                 int price = int.Parse(node.GetAttribute("price"));
                 if (type != 2 && type != 4)
                 {
@@ -208,8 +209,8 @@ public class level_loader : MonoBehaviour {
             gun_parametrs temp_gun_parameters = new gun_parametrs();
 
             int type = int.Parse(node.GetAttribute("type"));
-            float r = float.Parse(node.GetAttribute("radius"));
-            float damage = float.Parse(node.GetAttribute("damage"));
+            float r = float.Parse(node.GetAttribute("radius"), CultureInfo.InvariantCulture);
+            float damage = float.Parse(node.GetAttribute("damage"), CultureInfo.InvariantCulture);
             int price = int.Parse(node.GetAttribute("price"));
 
             temp_gun_parameters.set(type, r, damage, price);
@@ -268,9 +269,9 @@ public class level_loader : MonoBehaviour {
         XmlNodeList difList = xmlDoc.SelectNodes("level/percentDif");
         foreach (XmlElement node in difList)
         {
-            maxDifHP = float.Parse(node.GetAttribute("max"));
-            percentDif = float.Parse(node.GetAttribute("percent"));
-            unrealLevelNorm = float.Parse(node.GetAttribute("unreal"));
+            maxDifHP = float.Parse(node.GetAttribute("max"), CultureInfo.InvariantCulture);
+            percentDif = float.Parse(node.GetAttribute("percent"), CultureInfo.InvariantCulture);
+            unrealLevelNorm = float.Parse(node.GetAttribute("unreal"), CultureInfo.InvariantCulture);
         }
 
         enemyLines = new List<enemies_line>();
@@ -283,11 +284,11 @@ public class level_loader : MonoBehaviour {
             int type = int.Parse(node.GetAttribute("type"));
             int subType = int.Parse(node.GetAttribute("subType"));
             int road = int.Parse(node.GetAttribute("road"));
-            float lives = float.Parse(node.GetAttribute("lives"));
-            float speed = float.Parse(node.GetAttribute("speed"));
+            float lives = float.Parse(node.GetAttribute("lives"), CultureInfo.InvariantCulture);
+            float speed = float.Parse(node.GetAttribute("speed"), CultureInfo.InvariantCulture);
             int price = int.Parse(node.GetAttribute("price"));
-            float timeStart = float.Parse(node.GetAttribute("timeStart"));
-            float timeDelta = float.Parse(node.GetAttribute("timeDelta"));
+            float timeStart = float.Parse(node.GetAttribute("timeStart"), CultureInfo.InvariantCulture);
+            float timeDelta = float.Parse(node.GetAttribute("timeDelta"), CultureInfo.InvariantCulture);
             int num = int.Parse(node.GetAttribute("num"));
             bool waitPrevious = bool.Parse(node.GetAttribute("waitPrevious"));
             bool last = bool.Parse(node.GetAttribute("last"));
@@ -354,12 +355,12 @@ public class level_loader : MonoBehaviour {
 
                 num_enemies = 0;
 
-                if (enemyLines[i].type == 0)
-                    currenTanks[enemyLines[i].subType] = 0;
-                if (enemyLines[i].type == 1)
-                    currenPlanes[enemyLines[i].subType] = 0;
-                if (enemyLines[i].type == 2)
-                    currenShips[enemyLines[i].subType] = 0;
+                for (int j = 0; j < currenTanks.Count; j++)
+                    currenTanks[j] = 0;
+                for (int j = 0; j < currenPlanes.Count; j++)
+                    currenPlanes[j] = 0;
+                for (int j = 0; j < currenShips.Count; j++)
+                    currenShips[j] = 0;
             }
         }
     }

@@ -44,7 +44,7 @@ public class plane_controller : enemies_controller {
         }
 
         int id = Random.Range(0, level_factory.road.airRoad[numRoad].Count);
-        while(prevRoad[numRoad] == id)
+        while(prevRoad[numRoad] == id && level_factory.road.airRoad[numRoad].Count > 1)
         {
             id = Random.Range(0, level_factory.road.airRoad[numRoad].Count);
         }

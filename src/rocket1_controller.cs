@@ -27,6 +27,7 @@ public class rocket1_controller : rocket_controller
     public override void Refresh(Vector3 pos, float ang, Transform newTarget, float damage, float v0)
     {
         base.Refresh(pos, ang, newTarget, damage, v0);
+        distPrev = float.MaxValue;
         positionTarget = (newTarget.position + new Vector3(Random.Range(-1f, 1f) * rPogreshnost, Random.Range(-1f, 1f) * rPogreshnost));
     }
 

@@ -44,7 +44,7 @@ public class tank_controller : enemies_controller {
             }
         }
 
-        while (prevRoad[numRoad] == id)
+        while (prevRoad[numRoad] == id && level_factory.road.road[numRoad].Count > 1)
         {
             id = Random.Range(0, level_factory.road.road[numRoad].Count);
         }

@@ -64,8 +64,8 @@ public class tower_controller : MonoBehaviour {
 
         SetWarParametrsWithAbility();
 
-        vFire0 = vFire;
-        damage0 = damage;
+        vFire0 = this.vFire;
+        damage0 = this.damage;
 
         if (level > 0) //стоимость апгрейда вдвое больше стоимости покупки
         {

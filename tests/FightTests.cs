@@ -86,6 +86,15 @@ public class FightTests : Game
 		Run(1.5f);
 		Assert.Equal(new[] { 0.91f, 0.91f, 1f, 1f }, new[] { c, d, e, p }.Select(Hp));
 		Assert.Empty(Active(level_factory.rockets.GetChild(1)));
+
+		// A rocket that runs out of time short of its target flies again when the pool hands it on.
+		foreach (Transform t in new[] { c, d, e, p }) Kill(t);
+		Transform near = Enemy(0, -600, 400), rocket = level_factory.createRocket(1, new Vector3(-800, 400), 0, near, 30, 0.5f);
+		Run(3.1f);
+		Assert.False(rocket.gameObject.activeSelf);
+		Assert.Equal(rocket, level_factory.createRocket(1, new Vector3(-800, 400), 0, near, 30, 3));
+		Run(1);
+		Assert.Equal(0.97f, Hp(near));
 	}
 
 	[Fact]

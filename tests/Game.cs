@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -12,6 +13,7 @@ public abstract class Game : IDisposable
 	protected Game()
 	{
 		Host.Reset();
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Host.SetDataPath(Path.Combine(Path.GetTempPath(), "game-tests"));
 		PlayerPrefs.DeleteAll();
 		SaveOnlineController.allDataString = "";

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -81,6 +82,7 @@ public class LevelTests : Game
 	[Fact]
 	public void SetupAppliesPlayerBonusesShopUnlocksAndUnrealLives()
 	{
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		PrefManager.SetPref(PrefManager.PlayerBonus, 0, 10);
 		PrefManager.SetPref(PrefManager.RewardBonusDmg, 5);
 		PrefManager.SetPref(PrefManager.PlayerBonus, 1, 20);
@@ -205,19 +207,21 @@ public class LevelTests : Game
 	}
 
 	[Fact]
-	public void EnemiesCanBeSentFirstOnALaterRoad()
+	public void EnemiesCanBeSentFirstOnALaterRoadAndFollowEachOtherOnALoneRoute()
 	{
-		string line = "<enemy type='{0}' subType='0' road='{1}' lives='10' speed='1' price='1' timeStart='0' timeDelta='1' num='1' waitPrevious='false' last='{2}'/>";
+		string line = "<enemy type='{0}' subType='0' road='{1}' lives='10' speed='1' price='1' timeStart='0' timeDelta='1' num='2' waitPrevious='false' last='{2}'/>";
 		Host.Register("level_info/level_0_0", new TextAsset("<level><start life='20' money='300'/><percentDif max='1' percent='0' unreal='1'/>"
 			+ string.Format(line, 0, 3, "false") + string.Format(line, 1, 2, "false") + string.Format(line, 2, 2, "true") + "</level>"));
-		Level lv = Level.Build();
+		Level lv = Level.Build(run: false);
+		foreach (Transform kind in lv.road.transform) foreach (Transform cluster in kind) cluster.GetChild(1).SetParent(null);
+		Host.Frame();
 		Assert.True(Shown(lv, 0, 3) && Shown(lv, 1, 2) && Shown(lv, 2, 2) && !Shown(lv, 0));
 		lv.controls.startLines();
 		Host.Frame();
 		Assert.Equal(new[] { 1, 1, 1 }, new[] { Tanks.Count, plane_controller.currentPlanes.Count, ship_controller.currentShips.Count });
-		Assert.Contains(R(Tanks[0].position.y, 0), new[] { 160f, 210f });
-		Assert.Contains(R(plane_controller.currentPlanes[0].position.y, 0), new[] { 340f, 390f });
-		Assert.Contains(R(ship_controller.currentShips[0].position.y, 0), new[] { -510f, -560f });
+		Assert.Equal(new[] { 160f, 340f, -510f }, new[] { Tanks[0], plane_controller.currentPlanes[0], ship_controller.currentShips[0] }.Select(e => R(e.position.y, 0)));
+		Run(1.1f);
+		Assert.Equal(new[] { 2, 2, 2 }, new[] { Tanks.Count, plane_controller.currentPlanes.Count, ship_controller.currentShips.Count });
 	}
 
 	[Fact]

@@ -168,12 +168,13 @@ namespace UnityEngine
     }
 
     // There is no network here: the request completes at once with an error.
-    public class WWW
+    public class WWW : System.IDisposable
     {
         public WWW(string url) { this.url = url; }
         public string url { get; }
         public string error => "no network";
         public bool isDone => true;
+        public void Dispose() { }
     }
 
     public class AsyncOperation : YieldInstruction
