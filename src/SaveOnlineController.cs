@@ -20,12 +20,12 @@ public class SaveOnlineController : MonoBehaviour {
 		if (PrefManager.HasDataPref()) {
 			allDataString = PrefManager.GetDataPref();
 			foreach (string[] r in Parse(allDataString))
-				records[r[0]] = r[0] + "\t" + r[1] + "\t" + r[2];
+				records[r[0]] = Record(r[0], r[1], r[2]);
 		}
 	}
 
 	public static void Change (string name, string type, string value) {
-		records[name] = name + "\t" + type + "\t" + value;
+		records[name] = Record(name, type, value);
 		StringBuilder data = new StringBuilder();
 		foreach (string record in records.Values)
 			data.Append(record).Append('\n');
@@ -33,9 +33,13 @@ public class SaveOnlineController : MonoBehaviour {
 		PrefManager.SetDataPref();
 	}
 
+	static string Record (string name, string type, string value) {
+		return name + "\t" + type + "\t" + value;
+	}
+
 	public static void RememberExistInCloud (string name, string type, string value) {
 		string record;
-		if (!records.TryGetValue(name, out record) || record != name + "\t" + type + "\t" + value)
+		if (!records.TryGetValue(name, out record) || record != Record(name, type, value))
 			Change(name, type, value);
 	}
 

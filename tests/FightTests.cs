@@ -5,8 +5,6 @@ using Xunit;
 
 public class FightTests : Game
 {
-	static void Run(float seconds) { for (float t = 0; t < seconds - 1e-4f; t += 1 / 60f) Host.Frame(); }
-
 	static tower_controller Tower(int type, float x = 0, float y = 0)
 	{
 		gun_parametrs p = level_loader.towerParametrs[type][0];

@@ -29,6 +29,12 @@ public abstract class Game : IDisposable
 
 	protected static string Scene => SceneManager.GetActiveScene().name;
 
+	// Runs frames of dt for the given seconds, or until the condition holds.
+	protected static void Run(float seconds, float dt = 1 / 60f, Func<bool> until = null)
+	{
+		for (float t = 0; t < seconds - 1e-4f && !(until?.Invoke() ?? false); t += dt) Host.Frame(dt);
+	}
+
 	// Runs frames until the scene opens, at most the given seconds.
 	protected static void RunUntilScene(string scene, float seconds = 5)
 	{

@@ -9,11 +9,6 @@ using Xunit;
 
 public class LevelTests : Game
 {
-	static void Run(float seconds, float dt = 1 / 60f, Func<bool> until = null)
-	{
-		for (float t = 0; t < seconds - 1e-4f && !(until?.Invoke() ?? false); t += dt) Host.Frame(dt);
-	}
-
 	static float R(float v, int digits = 5) => (float)Math.Round(v, digits);
 	static List<Transform> Tanks => tank_controller.currentTanks;
 	static List<Transform> Enemies => Tanks.Concat(plane_controller.currentPlanes).Concat(ship_controller.currentShips).ToList();
