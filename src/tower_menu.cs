@@ -71,7 +71,7 @@ public class tower_menu : MonoBehaviour {
                 Collider2D coll = Physics2D.Raycast(cam.ScreenToWorldPoint(Input.mousePosition), Vector2.zero).collider;
                 if (coll != gameObject.GetComponent<Collider2D>())
                 {
-                    СloseMenu();
+                    CloseMenu();
                 }
             }
         }
@@ -79,10 +79,10 @@ public class tower_menu : MonoBehaviour {
 
     void OnMouseExit()
     {
-        СloseMenu();
+        CloseMenu();
     }
 
-    private void СloseMenu()
+    private void CloseMenu()
     {
         if (tower != null)
         {
