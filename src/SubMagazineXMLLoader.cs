@@ -23,33 +23,33 @@ public class SubMagazineXMLLoader : MonoBehaviour {
 		//загружаем XML
 		magazineXML.LoadXml(asset.text); 
 		//загружаем параметры бонусов магазина
-		foreach (XmlElement averageSpeed in magazineXML.SelectNodes("magazine/subMagazineBonus"))
+		foreach (XmlElement node in magazineXML.SelectNodes("magazine/subMagazineBonus"))
 		{
 			List<int> parametrs = new List<int>();
 			for (int i = 0; i < maxIdBonus; ++i) {
-				if (averageSpeed.HasAttribute ("bonus_" + i + "_price"))
-					parametrs.Add (int.Parse (averageSpeed.GetAttribute ("bonus_" + i + "_price")));
+				if (node.HasAttribute ("bonus_" + i + "_price"))
+					parametrs.Add (int.Parse (node.GetAttribute ("bonus_" + i + "_price")));
 			}
 			subMagazineAbilityBonus.SetParametrs (parametrs);
 		}
 		//загружаем параметры магазинов игрока
-		foreach (XmlElement averageSpeed in magazineXML.SelectNodes("magazine/subMagazinePlayer"))
+		foreach (XmlElement node in magazineXML.SelectNodes("magazine/subMagazinePlayer"))
 		{
 			List<MagazineBonusParametrs> parametrs = new List<MagazineBonusParametrs>();
 			for (int i = 0; i < maxIdBonus; ++i) {
-				if (averageSpeed.HasAttribute ("bonus_" + i))
-					parametrs.Add (new MagazineBonusParametrs (int.Parse(averageSpeed.GetAttribute ("bonus_" + i)), int.Parse(averageSpeed.GetAttribute ("bonus_" + i + "_price")), int.Parse(averageSpeed.GetAttribute ("bonus_" + i + "_steps"))));
+				if (node.HasAttribute ("bonus_" + i))
+					parametrs.Add (new MagazineBonusParametrs (int.Parse(node.GetAttribute ("bonus_" + i)), int.Parse(node.GetAttribute ("bonus_" + i + "_price")), int.Parse(node.GetAttribute ("bonus_" + i + "_steps"))));
 			}
 			subMagazinePlayer.SetParametrs (parametrs);
 		}
 		//загружаем параметры магазинов башни
 		int index = 0;
-		foreach (XmlElement averageSpeed in magazineXML.SelectNodes("magazine/subMagazineTower"))
+		foreach (XmlElement node in magazineXML.SelectNodes("magazine/subMagazineTower"))
 		{
 			List<int> prices = new List<int>();
 			for (int i = 0; i < maxIdBonus; ++i) {
-				if (averageSpeed.HasAttribute ("bonus_" + i+ "_price"))
-					prices.Add (int.Parse(averageSpeed.GetAttribute ("bonus_" + i + "_price")));
+				if (node.HasAttribute ("bonus_" + i+ "_price"))
+					prices.Add (int.Parse(node.GetAttribute ("bonus_" + i + "_price")));
 			}
 			subMagazinesTower[index].SetParametrs (prices);
 			index++;

@@ -208,26 +208,26 @@ public static GameObject createNewRocket(int type)
 
 public static Transform createSmoke(int type, Transform newTarget)
 {
-    Transform bullRock = getObject(smoke, type);
-    if (bullRock != null)
+    Transform smokeObj = getObject(smoke, type);
+    if (smokeObj != null)
     {
-        bullRock.GetComponent<smoke_controller>().refresh(newTarget);
-        return bullRock;
+        smokeObj.GetComponent<smoke_controller>().refresh(newTarget);
+        return smokeObj;
     }
     else
     {
-        GameObject newRock = (GameObject)Instantiate(Resources.Load("prefabs/smoke/smoke_" + type));
-        newRock.GetComponent<smoke_controller>().init(type);
-        newRock.GetComponent<smoke_controller>().refresh(newTarget);
-        return newRock.transform;
+        GameObject newSmoke = (GameObject)Instantiate(Resources.Load("prefabs/smoke/smoke_" + type));
+        newSmoke.GetComponent<smoke_controller>().init(type);
+        newSmoke.GetComponent<smoke_controller>().refresh(newTarget);
+        return newSmoke.transform;
     }
 }
 
 public static GameObject createNewSmoke(int type)
 {
-    GameObject newRock = (GameObject)Instantiate(Resources.Load("prefabs/smoke/smoke_" + type));
-    newRock.GetComponent<smoke_controller>().init(type);
-    return newRock;
+    GameObject newSmoke = (GameObject)Instantiate(Resources.Load("prefabs/smoke/smoke_" + type));
+    newSmoke.GetComponent<smoke_controller>().init(type);
+    return newSmoke;
 }
 
 public static Transform createFlash(int type, Transform from, Transform to, Transform tower, Transform flashPrev, float damage, float vFire, float maxDist, int chainNum)

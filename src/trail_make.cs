@@ -27,15 +27,15 @@ public class trail_make : MonoBehaviour {
 			GameObject trails = new GameObject ();
 			trails.transform.SetParent (tmp.transform);
 			trails.name = "road_" + i;
-			for (int int_j = 0; int_j < road[i].Count; int_j++){
-				float angle = Mathf.Atan2 (road [i][int_j][1].y - road [i][int_j][0].y, 
-				                           road [i][int_j][1].x - road [i][int_j][0].x) * Mathf.Rad2Deg;
+			for (int j = 0; j < road[i].Count; j++){
+				float angle = Mathf.Atan2 (road [i][j][1].y - road [i][j][0].y, 
+				                           road [i][j][1].x - road [i][j][0].x) * Mathf.Rad2Deg;
 				
-				curPosition = new Vector3(road [i][int_j][0].x, road [i][int_j][0].y);
+				curPosition = new Vector3(road [i][j][0].x, road [i][j][0].y);
 				int counter = 0;
-				for (int int_i = 0; int_i < road[i][int_j].Count; int_i++) {
+				for (int k = 0; k < road[i][j].Count; k++) {
 					int cont = 0;
-					while ((curPosition - road [i][int_j][int_i]).sqrMagnitude > distToNextSegment*distToNextSegment && cont < 150) {
+					while ((curPosition - road [i][j][k]).sqrMagnitude > distToNextSegment*distToNextSegment && cont < 150) {
 					
 							cont ++;
 							GameObject trail = null;
@@ -66,7 +66,7 @@ public class trail_make : MonoBehaviour {
 							trail.transform.position = curPosition;
 							trail.transform.rotation = Quaternion.Euler (0, 0, angle);
 							
-							angle = Mathf.Atan2 (road [i][int_j][int_i].y - curPosition.y, road [i][int_j][int_i].x - curPosition.x) * Mathf.Rad2Deg;
+							angle = Mathf.Atan2 (road [i][j][k].y - curPosition.y, road [i][j][k].x - curPosition.x) * Mathf.Rad2Deg;
 							angle = Quaternion.RotateTowards (trail.transform.rotation, Quaternion.Euler (0, 0, angle), rotateSpeed).eulerAngles.z;
 							
 							curPosition = new Vector2 (curPosition.x + distTrail * Mathf.Cos (angle * Mathf.Deg2Rad),
