@@ -4,185 +4,185 @@ using System;
 
 public class GPSManager : MonoBehaviour {
       
-    private static Action<bool> success_1 = (bool success) => {
+    private static Action<bool> level0Stage0Reported = (bool success) => {
 
             };
 
-    private static Action<bool> success_2 = (bool success) => {
+    private static Action<bool> level0Stage1Reported = (bool success) => {
 
     };
 
-    private static Action<bool> success_3 = (bool success) => {
+    private static Action<bool> level1Stage0Reported = (bool success) => {
 
     };
 
-    private static Action<bool> success_4 = (bool success) => {
+    private static Action<bool> level1Stage1Reported = (bool success) => {
 
     };
 
-    private static Action<bool> success_5 = (bool success) => {
+    private static Action<bool> level2Stage0Reported = (bool success) => {
 
     };
 
-    private static Action<bool> success_6 = (bool success) => {
+    private static Action<bool> level2Stage1Reported = (bool success) => {
 
     };
 
-    private static Action<bool> success_7 = (bool success) => {
+    private static Action<bool> level2Stage2Reported = (bool success) => {
 
     };
 
-    private static Action<bool> success_8 = (bool success) => {
+    private static Action<bool> level3Stage0Reported = (bool success) => {
 
     };
 
-    private static Action<bool> success_9 = (bool success) => {
+    private static Action<bool> level3Stage1Reported = (bool success) => {
 
     };
 
-    private static Action<bool> success_10 = (bool success) => {
+    private static Action<bool> level3Stage2Reported = (bool success) => {
 
     };
-    private static Action<bool> success_11 = (bool success) => {
+    private static Action<bool> rewardDaysReported = (bool success) => {
 
     };
-    private static Action<bool> success_12 = (bool success) => {
+    private static Action<bool> totalMoneyReported = (bool success) => {
 
     };
-    private static Action<bool> success_13 = (bool success) => {
+    private static Action<bool> visitsReported = (bool success) => {
 
     };
-    private static Action<bool> success_14 = (bool success) => {
+    private static Action<bool> difficultyUnrealUnlocked = (bool success) => {
 
     };
-    private static Action<bool> success_15 = (bool success) => {
+    private static Action<bool> level7Stage0Reported = (bool success) => {
 
     };
-    private static Action<bool> success_16 = (bool success) => {
+    private static Action<bool> level7Stage1Reported = (bool success) => {
 
     };
-    private static Action<bool> success_17 = (bool success) => {
-
-    };
-
-    private static Action<bool> success_19 = (bool success) => {
+    private static Action<bool> level7Stage2Reported = (bool success) => {
 
     };
 
-    private static Action<bool> success_20 = (bool success) => {
+    private static Action<bool> towerMagazine0Unlocked = (bool success) => {
 
     };
 
-    private static Action<bool> success_21 = (bool success) => {
+    private static Action<bool> towerMagazine1Unlocked = (bool success) => {
 
     };
 
-    private static Action<bool> success_22 = (bool success) => {
+    private static Action<bool> towerMagazine2Unlocked = (bool success) => {
 
     };
 
-    private static Action<bool> success_23 = (bool success) => {
+    private static Action<bool> level0Stage1Unlocked = (bool success) => {
 
     };
 
-    private static Action<bool> success_24 = (bool success) => {
+    private static Action<bool> level4Stage2Unlocked = (bool success) => {
 
     };
 
-    private static Action<bool> success_26 = (bool success) => {
+    private static Action<bool> level6Stage2Unlocked = (bool success) => {
 
     };
 
-    private static Action<bool> success_28 = (bool success) => {
+    private static Action<bool> levelCompleteUnlocked = (bool success) => {
 
     };
 
-    private static Action<bool> success_29 = (bool success) => {
+    private static Action<bool> difficulty0Unlocked = (bool success) => {
 
     };
 
-    private static Action<bool> success_30 = (bool success) => {
+    private static Action<bool> difficulty1Unlocked = (bool success) => {
 
     };
 
-    private static Action<bool> success_31 = (bool success) => {
+    private static Action<bool> difficulty2Unlocked = (bool success) => {
 
     };
 
-    private static Action<bool> success_32 = (bool success) => {
+    private static Action<bool> level4Stage0Reported = (bool success) => {
 
     };
 
-    private static Action<bool> success_33 = (bool success) => {
+    private static Action<bool> level4Stage1Reported = (bool success) => {
 
     };
 
-    private static Action<bool> success_34 = (bool success) => {
+    private static Action<bool> level4Stage2Reported = (bool success) => {
 
     };
 
-    private static Action<bool> success_35 = (bool success) => {
+    private static Action<bool> level5Stage0Reported = (bool success) => {
 
     };
 
-    private static Action<bool> success_36 = (bool success) => {
+    private static Action<bool> level5Stage1Reported = (bool success) => {
+
+    };
+
+    private static Action<bool> level5Stage2Reported = (bool success) => {
 
     };
 
 
-    private static Action<bool> success_37 = (bool success) => {
+    private static Action<bool> level6Stage0Reported = (bool success) => {
 
     };
 
-    private static Action<bool> success_38 = (bool success) => {
+    private static Action<bool> bonusButtonUnlocked = (bool success) => {
 
     };
 
-    private static Action<bool> success_39 = (bool success) => {
+    private static Action<bool> adWatchReported = (bool success) => {
 
     };
 
-    private static Action<bool> success_40 = (bool success) => {
+    private static Action<bool> level6Stage1Reported = (bool success) => {
 
     };
 
-    private static Action<bool> success_41 = (bool success) => {
+    private static Action<bool> level6Stage2Reported = (bool success) => {
 
     };
-    private static Action<bool> success_43 = (bool success) => {
+    private static Action<bool> magazineMaxBonusUnlocked = (bool success) => {
 
     };
-    private static Action<bool> success_44 = (bool success) => {
+    private static Action<bool> unrealDifficultyUnlocked = (bool success) => {
 
     };
-    private static Action<bool> success_45 = (bool success) => {
+    private static Action<bool> level6Stage2UnrealUnlocked = (bool success) => {
 
     };
 
     public static void MagazineMaxBonus() {
         if (Social.localUser.authenticated) {
-            Social.ReportProgress("YOUR_ACHIEVEMENT_ID_MAGAZINE_MAX_BONUS", 100, success_43);
+            Social.ReportProgress("YOUR_ACHIEVEMENT_ID_MAGAZINE_MAX_BONUS", 100, magazineMaxBonusUnlocked);
         }
     }
     public static void UnlockUnrealLevelDifficulty() {
         if (Social.localUser.authenticated) {
-            Social.ReportProgress("YOUR_ACHIEVEMENT_ID_UNLOCK_UNREAL_DIFFICULTY", 100, success_44);
+            Social.ReportProgress("YOUR_ACHIEVEMENT_ID_UNLOCK_UNREAL_DIFFICULTY", 100, unrealDifficultyUnlocked);
         }
     }
     public static void ReportToAdWatchNumTable(int num) {
         if (Social.localUser.authenticated) {
-            Social.ReportScore(num, "YOUR_LEADERBOARD_ID_AD_WATCH", success_39);
+            Social.ReportScore(num, "YOUR_LEADERBOARD_ID_AD_WATCH", adWatchReported);
         }
     }
     public static void ReportToRewardTable(int days) {
         if (Social.localUser.authenticated) {
-            Social.ReportScore(days, "YOUR_LEADERBOARD_ID_REWARD_DAYS", success_11);
+            Social.ReportScore(days, "YOUR_LEADERBOARD_ID_REWARD_DAYS", rewardDaysReported);
         }
     }
 
     public static void ReportToTotalMoneyTable(int money) {
         if (Social.localUser.authenticated) {
-            Social.ReportScore(money, "YOUR_LEADERBOARD_ID_TOTAL_MONEY", success_12);
+            Social.ReportScore(money, "YOUR_LEADERBOARD_ID_TOTAL_MONEY", totalMoneyReported);
         }
     }
 
@@ -192,7 +192,7 @@ public class GPSManager : MonoBehaviour {
         int num = PrefManager.GetIntPref(PrefManager.NumSessions) + 1;
         PrefManager.SetPref(PrefManager.NumSessions, num);
         if (Social.localUser.authenticated) {
-            Social.ReportScore(num, "YOUR_LEADERBOARD_ID_VISITS", success_13);
+            Social.ReportScore(num, "YOUR_LEADERBOARD_ID_VISITS", visitsReported);
         }
     }
 
@@ -200,13 +200,13 @@ public class GPSManager : MonoBehaviour {
         if (Social.localUser.authenticated) {
             switch (id) {
                 case 0:
-                    Social.ReportProgress("YOUR_ACHIEVEMENT_ID_TOWER_MAGAZINE_0", 100, success_19);
+                    Social.ReportProgress("YOUR_ACHIEVEMENT_ID_TOWER_MAGAZINE_0", 100, towerMagazine0Unlocked);
                     break;
                 case 1:
-                    Social.ReportProgress("YOUR_ACHIEVEMENT_ID_TOWER_MAGAZINE_1", 100, success_20);
+                    Social.ReportProgress("YOUR_ACHIEVEMENT_ID_TOWER_MAGAZINE_1", 100, towerMagazine1Unlocked);
                     break;
                 case 2:
-                    Social.ReportProgress("YOUR_ACHIEVEMENT_ID_TOWER_MAGAZINE_2", 100, success_21);
+                    Social.ReportProgress("YOUR_ACHIEVEMENT_ID_TOWER_MAGAZINE_2", 100, towerMagazine2Unlocked);
                     break;
             }
         }
@@ -214,36 +214,36 @@ public class GPSManager : MonoBehaviour {
 
     public static void UnlockAchivements() {
         if (Social.localUser.authenticated) {
-            Social.ReportProgress("YOUR_ACHIEVEMENT_ID_LEVEL_COMPLETE", 100, success_26);
+            Social.ReportProgress("YOUR_ACHIEVEMENT_ID_LEVEL_COMPLETE", 100, levelCompleteUnlocked);
             if (GameParametrs.DIFFICULT == -1) {
-                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_DIFFICULTY_UNREAL", 100, success_14);
+                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_DIFFICULTY_UNREAL", 100, difficultyUnrealUnlocked);
             }
             if (GameParametrs.DIFFICULT == 0) {
-                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_DIFFICULTY_0", 100, success_28);
+                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_DIFFICULTY_0", 100, difficulty0Unlocked);
             }
             if (GameParametrs.DIFFICULT == 1) {
-                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_DIFFICULTY_1", 100, success_29);
+                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_DIFFICULTY_1", 100, difficulty1Unlocked);
             }
             if (GameParametrs.DIFFICULT == 2) {
-                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_DIFFICULTY_2", 100, success_30);
+                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_DIFFICULTY_2", 100, difficulty2Unlocked);
             }
             if (PreLoadSceneController.idLevel == 0 && PreLoadSceneController.idStage == 1) {
-                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_LEVEL_0_STAGE_1", 100, success_22);
+                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_LEVEL_0_STAGE_1", 100, level0Stage1Unlocked);
             }
             if (PreLoadSceneController.idLevel == 4 && PreLoadSceneController.idStage == 2) {
-                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_LEVEL_4_STAGE_2", 100, success_23);
+                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_LEVEL_4_STAGE_2", 100, level4Stage2Unlocked);
             }
             if (PreLoadSceneController.idLevel == 6 && PreLoadSceneController.idStage == 2) {
-                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_LEVEL_6_STAGE_2", 100, success_24);
+                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_LEVEL_6_STAGE_2", 100, level6Stage2Unlocked);
             }
             if (PreLoadSceneController.idLevel == 6 && PreLoadSceneController.idStage == 2 && GameParametrs.DIFFICULT == -1) {
-                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_LEVEL_6_STAGE_2_UNREAL", 100, success_45);
+                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_LEVEL_6_STAGE_2_UNREAL", 100, level6Stage2UnrealUnlocked);
             }
         }
     }
     public static void UnlockBonusBtnAchivements() {
         if (Social.localUser.authenticated) {
-            Social.ReportProgress("YOUR_ACHIEVEMENT_ID_BONUS_BUTTON", 100, success_38);
+            Social.ReportProgress("YOUR_ACHIEVEMENT_ID_BONUS_BUTTON", 100, bonusButtonUnlocked);
         }
     }
     public static void ReportScores() {
@@ -252,98 +252,98 @@ public class GPSManager : MonoBehaviour {
                 case 0:
                     switch (PreLoadSceneController.idStage) {
                         case 0:
-                        Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_0_STAGE_0", success_1);
+                        Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_0_STAGE_0", level0Stage0Reported);
                         break;
                         case 1:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_0_STAGE_1", success_2);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_0_STAGE_1", level0Stage1Reported);
                             break;
                     }
                     break;
                 case 1:
                     switch (PreLoadSceneController.idStage) {
                         case 0:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_1_STAGE_0", success_3);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_1_STAGE_0", level1Stage0Reported);
                             break;
                         case 1:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_1_STAGE_1", success_4);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_1_STAGE_1", level1Stage1Reported);
                             break;
                     }
                     break;
                 case 2:
                     switch (PreLoadSceneController.idStage) {
                         case 0:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_2_STAGE_0", success_5);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_2_STAGE_0", level2Stage0Reported);
                             break;
                         case 1:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_2_STAGE_1", success_6);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_2_STAGE_1", level2Stage1Reported);
                             break;
                         case 2:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_2_STAGE_2", success_7);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_2_STAGE_2", level2Stage2Reported);
                             break;
                     }
                     break;
                 case 3:
                     switch (PreLoadSceneController.idStage) {
                         case 0:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_3_STAGE_0", success_8);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_3_STAGE_0", level3Stage0Reported);
                             break;
                         case 1:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_3_STAGE_1", success_9);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_3_STAGE_1", level3Stage1Reported);
                             break;
                         case 2:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_3_STAGE_2", success_10);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_3_STAGE_2", level3Stage2Reported);
                             break;
                     }
                     break;
                 case 4:
                     switch (PreLoadSceneController.idStage) {
                         case 0:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_4_STAGE_0", success_31);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_4_STAGE_0", level4Stage0Reported);
                             break;
                         case 1:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_4_STAGE_1", success_32);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_4_STAGE_1", level4Stage1Reported);
                             break;
                         case 2:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_4_STAGE_2", success_33);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_4_STAGE_2", level4Stage2Reported);
                             break;
                     }
                     break;
                 case 5:
                     switch (PreLoadSceneController.idStage) {
                         case 0:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_5_STAGE_0", success_34);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_5_STAGE_0", level5Stage0Reported);
                             break;
                         case 1:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_5_STAGE_1", success_35);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_5_STAGE_1", level5Stage1Reported);
                             break;
                         case 2:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_5_STAGE_2", success_36);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_5_STAGE_2", level5Stage2Reported);
                             break;
                     }
                     break;
                 case 6:
                     switch (PreLoadSceneController.idStage) {
                         case 0:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_6_STAGE_0", success_37);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_6_STAGE_0", level6Stage0Reported);
                             break;
                         case 1:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_6_STAGE_1", success_40);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_6_STAGE_1", level6Stage1Reported);
                             break;
                         case 2:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_6_STAGE_2", success_41);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_6_STAGE_2", level6Stage2Reported);
                             break;
                     }
                     break;
                 case 7:
                     switch (PreLoadSceneController.idStage) {
                         case 0:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_7_STAGE_0", success_15);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_7_STAGE_0", level7Stage0Reported);
                             break;
                         case 1:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_7_STAGE_1", success_16);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_7_STAGE_1", level7Stage1Reported);
                             break;
                         case 2:
-                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_7_STAGE_2", success_17);
+                            Social.ReportScore(PrefManager.GetIntPref(PrefManager.LevelStageScore, PreLoadSceneController.idLevel, PreLoadSceneController.idStage), "YOUR_LEADERBOARD_ID_LEVEL_7_STAGE_2", level7Stage2Reported);
                             break;
                     }
                     break;

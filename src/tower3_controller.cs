@@ -11,14 +11,14 @@ using UnityEngine;
 public class tower3_controller : tower_controller {
 
     private EllipsoidParticleEmitter fireEmitter;
-    private int numPop;
-    private int numRep;
+    private int numHits;
+    private int numShots;
 
     /// <summary>
     /// Shared by every instance: each fire call overwrites it with that tower's own particle hits
     /// divided by its own shots, so 45 hits over 15 shots gives 3.
     /// </summary>
-    public static float  meedle;
+    public static float hitRatio;
 
     protected override void SetWarParametrsWithAbility()
     {
@@ -93,7 +93,7 @@ public class tower3_controller : tower_controller {
                 if (Mathf.Abs(tank.position.x - p.position.x) < (30 + p.size) / 2) {
                     if (Mathf.Abs(tank.position.y - p.position.y) < (30 + p.size) / 2) {
                         if (p.color.a > 0.5f) {
-                            numPop++;
+                            numHits++;
                             tank.GetComponent<enemies_controller>().returnAgility(3);
                             tank.GetComponent<enemies_controller>().lifeLine.GetComponent<life_line>().setDamage(damage);
                         }
@@ -105,7 +105,7 @@ public class tower3_controller : tower_controller {
                 if (Mathf.Abs(ship.position.x - p.position.x) < (30 + p.size) / 2) {
                     if (Mathf.Abs(ship.position.y - p.position.y) < (30 + p.size) / 2) {
                         if (p.color.a > 0.5f) {
-                            numPop++;
+                            numHits++;
                             ship.GetComponent<enemies_controller>().returnAgility(3);
                             ship.GetComponent<enemies_controller>().lifeLine.GetComponent<life_line>().setDamage(damage);
                         }
@@ -113,7 +113,7 @@ public class tower3_controller : tower_controller {
                 }
             }
         }
-        numRep++;
-        meedle = (float)numPop / (float)numRep;
+        numShots++;
+        hitRatio = (float)numHits / numShots;
     }
 }
