@@ -40,12 +40,12 @@ public class Tower7_controller : tower_controller {
     }
 
     public override float getDamageAmount() {
-        return (float)damage * 3.5f / (float)maxDamage;
+        return damage * 3.5f / maxDamage;
     }
 
     public override float getDamageUpdateAmount() {
         if (level + 1 < level_loader.towerParametrs[type].Count) {
-            return (float)level_loader.towerParametrs[type][level + 1].damage / (float)maxDamage * 3.5f; ;
+            return level_loader.towerParametrs[type][level + 1].damage / maxDamage * 3.5f;
         }
         return 0;
     }

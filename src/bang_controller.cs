@@ -86,10 +86,10 @@ public class bang_controller : MonoBehaviour
             for (int i = 0; i < cashTransform.childCount; i++)
             {
                 bangTimeLife.Add(cashTransform.GetChild(i).GetComponent<time_life>());
-                // Each child must carry an EllipsoidParticleEmitter, or the as cast yields null
+                // Each child must carry an EllipsoidParticleEmitter, or GetComponent yields null
                 // and the reads below fail.
                 bangEllipsoidParticleEmitter.Add(cashTransform.GetChild(i).
-                    GetComponent<EllipsoidParticleEmitter>() as EllipsoidParticleEmitter);
+                    GetComponent<EllipsoidParticleEmitter>());
                 size.Add(bangEllipsoidParticleEmitter[i].maxSize);
                 energy.Add(bangEllipsoidParticleEmitter[i].maxEnergy);
                 velocity.Add(bangEllipsoidParticleEmitter[i].rndVelocity.x);

@@ -32,9 +32,9 @@ public class enemies_controller : MonoBehaviour {
         rendererSprite = GetComponent<SpriteRenderer>();
         v = 0;
         v0 = 0;
-        lifeEmmiter = (Transform)Instantiate(lifeEmmiter);
+        lifeEmmiter = Instantiate(lifeEmmiter);
         lifeEmmiter.SetParent(cashTransform.FindChild("smoke"));
-        lifeLine = (Transform)Instantiate(lifeLine);
+        lifeLine = Instantiate(lifeLine);
         lifeLine.SetParent(cashTransform);
         lifeLine.GetComponent<life_line>().init();
         slowCoef = 0;

@@ -100,6 +100,6 @@ public class game_menu_interface : MonoBehaviour {
 			effect.color = Color.white;
 			GameParametrs.ISEFFECT = true;
 			PrefManager.SetPref(PrefManager.SoundEffect, 1);
-		};
+		}
 	}
 }

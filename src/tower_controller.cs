@@ -260,7 +260,7 @@ public class tower_controller : MonoBehaviour {
 
     public float getLevelAmount() {
         // Level as a fraction of the last level: level 2 of 4 levels gives 2 / 3.
-        return (float)level / (level_loader.towerParametrs[type].Count - 1f);
+        return level / (level_loader.towerParametrs[type].Count - 1f);
     }
 
     public virtual float getDamageAmount()

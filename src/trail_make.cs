@@ -42,21 +42,21 @@ public class trail_make : MonoBehaviour {
 							float rotateSpeed = 0;
 							if (type == 0) {
 								distTrail = distGroundTrail;
-								trail = (GameObject) (GameObject) Instantiate (Resources.Load ("prefabs/interface/trail_0"));
+								trail = (GameObject) Instantiate (Resources.Load ("prefabs/interface/trail_0"));
 								rotateSpeed = distTrail * tank_controller.tankRotateSpeed;
 								curPosition -= new Vector3(0,0,5f);
 							}
 							
 							if (type == 1) {
 								distTrail = distAirTrail;
-								trail = (GameObject) (GameObject) Instantiate (Resources.Load ("prefabs/interface/trail_1"));
+								trail = (GameObject) Instantiate (Resources.Load ("prefabs/interface/trail_1"));
 								rotateSpeed = distTrail * plane_controller.planeRotateSpeed;
 								curPosition -= new Vector3(0,0,6);
 							}
 							
 							if (type == 2) {
 								distTrail = distWaterTrail;
-								trail = (GameObject) (GameObject) Instantiate (Resources.Load ("prefabs/interface/trail_2"));
+								trail = (GameObject) Instantiate (Resources.Load ("prefabs/interface/trail_2"));
 								rotateSpeed = distTrail * ship_controller.shipRotateSpeed;
 								curPosition -= new Vector3(0,0,-1.8f);
 							}
