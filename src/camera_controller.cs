@@ -117,8 +117,7 @@ public class camera_controller : MonoBehaviour
         // The starting size is the inspector value ortoCurrent, which is not clamped to
         // ortoSizeMin or ortoSizeMax here.
         currentCamera.orthographicSize = ortoCurrent;
-        // −1 is SleepTimeout.NeverSleep, which keeps the screen on.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         gun_ico = GameObject.Find("gun_ico").transform;
         // Used as the MoveTowards speed per second, so at 60 frames per second one step may cover
         // up to 60 world units.

@@ -107,7 +107,7 @@ public class enemies_controller : MonoBehaviour {
                         return;
                     }
                 }
-        var zAngle = Mathf.Atan2(road[k].y - cashTransform.position.y, road[k].x - cashTransform.position.x) * 180 / Mathf.PI;
+        var zAngle = Mathf.Atan2(road[k].y - cashTransform.position.y, road[k].x - cashTransform.position.x) * Mathf.Rad2Deg;
 
         cashTransform.rotation = Quaternion.RotateTowards(cashTransform.rotation, Quaternion.Euler(new Vector3(0, 0, zAngle)), rotationSpeed * v * Time.deltaTime);
 

@@ -54,7 +54,7 @@ public class plane_controller : enemies_controller {
 
         cashTransform.position = road[0];
 
-        var zAngle = Mathf.Atan2(road[1].y - road[0].y, road[1].x - road[0].x) * 180 / Mathf.PI;
+        var zAngle = Mathf.Atan2(road[1].y - road[0].y, road[1].x - road[0].x) * Mathf.Rad2Deg;
         cashTransform.rotation = Quaternion.Euler(new Vector3(0, 0, zAngle));
 
     }

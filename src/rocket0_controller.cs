@@ -53,7 +53,7 @@ public class rocket0_controller : rocket_controller
             }
             else
             {
-                float newang = Mathf.Atan2(targetTransform.position.y - cashTransform.position.y, targetTransform.position.x - cashTransform.position.x) * 57.29578f;
+                float newang = Mathf.Atan2(targetTransform.position.y - cashTransform.position.y, targetTransform.position.x - cashTransform.position.x) * Mathf.Rad2Deg;
                 cashTransform.rotation = Quaternion.RotateTowards(cashTransform.rotation, Quaternion.Euler(0, 0, newang), angv * Time.deltaTime);
                 collideTarget();
             }

@@ -59,6 +59,11 @@ namespace UnityEngine
         public static int sleepTimeout;
     }
 
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+    }
+
     public enum SystemLanguage { English, Russian, German, French, Spanish, Italian, Portuguese, Ukrainian, Unknown }
 
     public static class Application
