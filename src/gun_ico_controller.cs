@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 public class gun_ico_controller : MonoBehaviour {
-	private SpriteRenderer bSr;
-	private SpriteRenderer bSr0;
+	private SpriteRenderer radiusRenderer;
+	private SpriteRenderer boundRenderer;
 	private Transform cashTransform;
 	private bool onEnter;
 	private string typeName;
@@ -47,8 +47,8 @@ public class gun_ico_controller : MonoBehaviour {
 		if (type == 0) {
 			this.subType = subType;
 			gun.GetComponent<SpriteRenderer>().sprite = sprite;
-			bSr = radius.GetComponent<SpriteRenderer> ();
-			bSr0 = boundSector.GetComponent<SpriteRenderer> ();
+			radiusRenderer = radius.GetComponent<SpriteRenderer> ();
+			boundRenderer = boundSector.GetComponent<SpriteRenderer> ();
 			typeName = "tower";
 			
 			if (gun.GetComponent<SpriteRenderer> ().bounds.size.x > (2*gun.GetComponent<SpriteRenderer>().sprite.pivot.x/gun.GetComponent<SpriteRenderer>().sprite.pixelsPerUnit)) {
@@ -61,10 +61,10 @@ public class gun_ico_controller : MonoBehaviour {
 			GetComponent<CircleCollider2D>().radius *= 1.15f;
 			rBoundTower = GetComponent<CircleCollider2D> ().radius;			
 			
-			float scale = level_loader.towerParametrs [subType] [0].radius / bSr.bounds.size.x * 2;
-			bSr.transform.localScale = new Vector3 (scale, scale, 1);
-			scale = GetComponent<CircleCollider2D>().radius/bSr0.bounds.size.x*2;
-			bSr0.transform.localScale = new Vector3 (scale, scale, 1);
+			float scale = level_loader.towerParametrs [subType] [0].radius / radiusRenderer.bounds.size.x * 2;
+			radiusRenderer.transform.localScale = new Vector3 (scale, scale, 1);
+			scale = GetComponent<CircleCollider2D>().radius/boundRenderer.bounds.size.x*2;
+			boundRenderer.transform.localScale = new Vector3 (scale, scale, 1);
 			
 			wrongPosColor = new Color (1, 0.1f, 0.1f);
 			levelColor = GameObject.Find("level/sObj").GetComponent<Animator>();
@@ -73,10 +73,10 @@ public class gun_ico_controller : MonoBehaviour {
 		
 		if (type == 1) {
 			gun.GetComponent<SpriteRenderer>().sprite = sprite;
-			bSr = radius.GetComponent<SpriteRenderer> ();
+			radiusRenderer = radius.GetComponent<SpriteRenderer> ();
 			boundSector.gameObject.SetActive(false);
-			float scale = level_loader.bombParametrs [subType].radius / bSr.bounds.size.x * 2;
-			bSr.transform.localScale = new Vector3 (scale, scale, 1);
+			float scale = level_loader.bombParametrs [subType].radius / radiusRenderer.bounds.size.x * 2;
+			radiusRenderer.transform.localScale = new Vector3 (scale, scale, 1);
 			typeName = "bomb";
 			wrongPosColor = new Color (1, 0.1f, 0.1f);
 		} //end if type == 1
@@ -90,7 +90,7 @@ public class gun_ico_controller : MonoBehaviour {
 		if (canCreate) {
 			if (type == 0) {
 				if (level_loader.towerParametrs [subType] [0].price > interface_controller.money) {
-					bSr.color = wrongPosColor;
+					radiusRenderer.color = wrongPosColor;
 				} else {
 					setColorTowerCollider ();
 				} 
@@ -105,7 +105,7 @@ public class gun_ico_controller : MonoBehaviour {
 						}
 					}
 					
-					if (bSr.color == Color.white) {
+					if (radiusRenderer.color == Color.white) {
 						level_factory.createTower (subType, 0, Quaternion.Euler (0, 0, 0), cashTransform.position, level_loader.towerParametrs [subType] [0].radius, 
 							level_loader.towerParametrs [subType] [0].damage, level_loader.towerParametrs [subType] [0].vFire, level_loader.towerParametrs [subType] [0].vBullet,
 							level_loader.towerParametrs[subType][0].price);
@@ -120,14 +120,14 @@ public class gun_ico_controller : MonoBehaviour {
 			
 			if (type == 1) {
 				if (level_loader.bombParametrs[subType].price > interface_controller.money || Camera.main.WorldToViewportPoint(cashTransform.position).y < 0.07f) {
-					bSr.color = wrongPosColor;
+					radiusRenderer.color = wrongPosColor;
 				} else {
-					bSr.color = Color.white;
+					radiusRenderer.color = Color.white;
 				} 
 				if (Input.GetMouseButtonUp (0)) {
 					
 					
-					if (bSr.color == Color.white) {
+					if (radiusRenderer.color == Color.white) {
 						level_factory.createBomb (subType, cashTransform.position, level_loader.bombParametrs [subType].radius, level_loader.bombParametrs [subType].damage, level_loader.bombParametrs[subType].price);
 						interface_controller.setMoney (interface_controller.money - level_loader.bombParametrs [subType].price);
 					}
@@ -165,7 +165,7 @@ public class gun_ico_controller : MonoBehaviour {
 								if (Mathf.Abs (cashTransform.position.y - middleTower.position.y) < d) {
 									if (Vector2.Distance (new Vector2 (cashTransform.position.x, cashTransform.position.y),
 									                      new Vector2 (middleTower.position.x, middleTower.position.y)) <= d) {
-										bSr.color = wrongPosColor;
+										radiusRenderer.color = wrongPosColor;
 										return;
 									}
 								}
@@ -174,20 +174,20 @@ public class gun_ico_controller : MonoBehaviour {
 					}
 				}	
 			}
-			bSr.color = Color.white;
+			radiusRenderer.color = Color.white;
 		}//exit if is on enter
 	}
 	
 	void OnTriggerEnter2D(Collider2D some){
 		if (some.tag == "level") {
-			bSr.color = wrongPosColor;
+			radiusRenderer.color = wrongPosColor;
 			onEnter = true;
 		}
 	}
 	
 	void OnTriggerExit2D(Collider2D some){
 		if (some.tag == "level") {
-			bSr.color = wrongPosColor;
+			radiusRenderer.color = wrongPosColor;
 			onEnter = false;
 		}
 	}
